@@ -183,7 +183,6 @@ public class HairBall : MonoBehaviour
                     }
                     else if (temp_IsAuto == true)
                     {
-                        PlayerPrefs.SetString("COUNT#ClickHairBallCreatNumber", (decimal.Parse(PlayerPrefs.GetString("COUNT#ClickHairBallCreatNumber", "0")) + m_ThisHairBallValue).ToString());
                         PlayerPrefs.SetString("COUNT#HairBallCreatNumber", (decimal.Parse(PlayerPrefs.GetString("COUNT#HairBallCreatNumber", "0")) + m_ThisHairBallValue).ToString());
                     }
 

@@ -310,8 +310,8 @@ public class LevelManager : MonoBehaviour
         // These multipliers apply only during the 30 s fish buff.
         if (this.m_IsFishEffectTime)
         {
-            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods4", 1f));
-            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods7", 1f));
+            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods04", 1f));
+            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods07", 1f));
             hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods15", 1f));
         }
         HairBall component = UnityEngine.Object.Instantiate<GameObject>(LevelManager.Instance.g_HairBallObject.gameObject, LevelManager.Instance.g_HairBallObjectPool).GetComponent<HairBall>();
