@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,5 +15,27 @@ public class StartTests
         Assert.Equal("00", CatController.Instance.name);
         Assert.Equal("1", PlayerPrefs.GetString("CATDATA#00"));
         Assert.Equal("0", Game.Text("RightTopPanel/HairBallCount"));
+    }
+
+    [Fact]
+    public void ALaterLaunchRestoresTheCountAndTheCurrentCat()
+    {
+        string save = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N") + ".json");
+        Scene.Start(save);
+        Player.Wait(2f);
+        PlayerPrefs.SetString("CATDATA#03", "1");
+        PlayerPrefs.SetString("CurrentUseCatName", "03");
+        PlayerPrefs.SetString("CurrentHairBallCount", "12345");
+        PlayerPrefs.Save();
+
+        Scene.Start(save);
+        Player.Wait(2f);
+
+        Assert.Equal("12,345", Game.Text("RightTopPanel/HairBallCount"));
+        Assert.Equal("03", CatController.Instance.name);
+        Assert.False(Game.Find("TutorialPanel").activeSelf);
+        Assert.Equal("1", PlayerPrefs.GetString("CATDATA#00"));
+        Assert.Empty(Player.Errors);
+        File.Delete(save);
     }
 }
