@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +11,7 @@ static class Game
 {
     public static void Start(int seed = 1)
     {
-        Random.InitState(seed);
+        UnityEngine.Random.InitState(seed);
         TJAds.g_HasAd = true;
         Scene.Start(null);
         Player.Wait(2f);
@@ -23,6 +25,25 @@ static class Game
     public static Transform Balls
     {
         get { return LevelManager.Instance.g_HairBallObjectPool; }
+    }
+
+    /// <summary>
+    /// What the game prints (logs, ads, audio) while act runs.
+    /// </summary>
+    public static string Output(Action act)
+    {
+        TextWriter old = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
+        return output.ToString();
     }
 
     public static GameObject Find(string name)
@@ -40,21 +61,5 @@ static class Game
     public static string Text(string name)
     {
         return Find(name).GetComponent<UnityEngine.UI.Text>().text;
-    }
-
-    /// <summary>
-    /// Taps every resting ball and waits for them to reach the box.
-    /// </summary>
-    public static void CollectAll()
-    {
-        foreach (Transform ball in Balls)
-        {
-            // A ball already swept has lost its collider; a tap there would pet the cat.
-            if (ball.gameObject.layer == 9 && ball.GetComponent<Collider2D>() != null)
-            {
-                Player.Tap(ball.position);
-            }
-        }
-        Player.Wait(5f);
     }
 }

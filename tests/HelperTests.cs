@@ -50,14 +50,14 @@ public class HelperTests
     {
         Game.Start();
 
-        string first = PanelTests.Output(() =>
+        string first = Game.Output(() =>
         {
             for (int i = 0; i < 34; i++)
             {
                 Player.Tap(new Vector2(3f, 4.5f));
             }
         });
-        string then = PanelTests.Output(() => Player.Tap(new Vector2(3f, 4.5f)));
+        string then = Game.Output(() => Player.Tap(new Vector2(3f, 4.5f)));
 
         Assert.DoesNotContain("----ClickScreen----------", first);
         Assert.Contains("----ClickScreen----------", then);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,39 +13,31 @@ public class MenuTests
     public void BottomMenuOpensPanelsHomeClosesThemAndEveryTwentiethHomeShowsAnInterstitial()
     {
         Game.Start();
-        TextWriter stdout = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Game.Click("CatButton");
-            Assert.True(Game.Find("CatPanel").activeSelf);
-            Game.Click("BuildButton");
-            Player.Wait(0.5f);
-            Assert.False(Game.Find("CatPanel").activeSelf);
-            Assert.Equal("FunctionPanel_Awake", Game.Find("BuildPanel").GetComponent<Animator>().CurrentState);
-            Game.Click("OtherButton");
-            Assert.True(Game.Find("OtherPanel").activeSelf);
-            Game.Click("HomeButton");
-            Player.Wait(0.5f);
-            Assert.False(Game.Find("OtherPanel").activeSelf);
-            Assert.Equal("FunctionPanel_Disable", Game.Find("BuildPanel").GetComponent<Animator>().CurrentState);
-            Assert.False(Game.Find("HomeButton").GetComponent<Button>().interactable);
+        Game.Click("CatButton");
+        Assert.True(Game.Find("CatPanel").activeSelf);
+        Game.Click("BuildButton");
+        Player.Wait(0.5f);
+        Assert.False(Game.Find("CatPanel").activeSelf);
+        Assert.Equal("FunctionPanel_Awake", Game.Find("BuildPanel").GetComponent<Animator>().CurrentState);
+        Game.Click("OtherButton");
+        Assert.True(Game.Find("OtherPanel").activeSelf);
+        Game.Click("HomeButton");
+        Player.Wait(0.5f);
+        Assert.False(Game.Find("OtherPanel").activeSelf);
+        Assert.Equal("FunctionPanel_Disable", Game.Find("BuildPanel").GetComponent<Animator>().CurrentState);
+        Assert.False(Game.Find("HomeButton").GetComponent<Button>().interactable);
 
+        string output = Game.Output(() =>
+        {
             for (int press = 2; press < 20; press++)
             {
                 Game.Click("CatButton");
                 Game.Click("HomeButton");
             }
-            Assert.DoesNotContain("ad: interstitial", output.ToString());
-            Game.Click("CatButton");
-            Game.Click("HomeButton");
-            Assert.Contains("ad: interstitial", output.ToString());
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
+        });
+        Assert.DoesNotContain("ad: interstitial", output);
+        Game.Click("CatButton");
+        Assert.Contains("ad: interstitial", Game.Output(() => Game.Click("HomeButton")));
         Assert.Empty(Player.Errors);
     }
 

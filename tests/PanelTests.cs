@@ -6,22 +6,6 @@ using Xunit;
 
 public class PanelTests
 {
-    internal static string Output(Action act)
-    {
-        TextWriter old = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return output.ToString();
-    }
-
     static Button Btn(string name)
     {
         return Game.Find(name).GetComponent<Button>();
@@ -263,7 +247,7 @@ public class PanelTests
         Game.Click("PraiseButton");
         int balls = Game.Balls.childCount;
 
-        string output = Output(() => Game.Click("PraisePanel/Praise"));
+        string output = Game.Output(() => Game.Click("PraisePanel/Praise"));
 
         Assert.Contains("store page: rate on taptap", output);
         Assert.Equal(balls + 10, Game.Balls.childCount);
@@ -339,7 +323,7 @@ public class PanelTests
     {
         Game.Start();
 
-        string output = Output(() =>
+        string output = Game.Output(() =>
         {
             Game.Click("Canvas/Banner");
             Player.Wait(60f);

@@ -55,18 +55,13 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        Escape,
-        Space,
-        Return
+        Escape
     }
 
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Moved
     }
 
     public struct Touch
@@ -185,7 +180,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public bool interactable = true;
-        public float alpha = 1f;
     }
 
     public class WaitForSeconds

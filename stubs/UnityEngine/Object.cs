@@ -54,11 +54,6 @@ namespace UnityEngine
             return m_Id;
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static void Destroy(Object obj, float t = 0f)
         {
             Player.ScheduleDestroy(obj, t);
@@ -89,10 +84,6 @@ namespace UnityEngine
         public int layer;
         public string tag { get; set; } = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -106,11 +97,6 @@ namespace UnityEngine
                     AddComponent(type);
                 }
             }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -164,12 +150,7 @@ namespace UnityEngine
 
     public enum PrimitiveType
     {
-        Sphere,
-        Capsule,
-        Cylinder,
-        Cube,
-        Plane,
-        Quad
+        Sphere
     }
 
     public class Component : Object
@@ -198,7 +179,6 @@ namespace UnityEngine
         public string tag
         {
             get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -250,11 +230,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Player.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Player.CancelInvoke(this, null);
         }
 
         public void CancelInvoke(string methodName)

@@ -38,11 +38,10 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         internal Vector2 Center
         {
-            get { return (Vector2)transform.position + offset; }
+            get { return transform.position; }
         }
 
         internal bool Active

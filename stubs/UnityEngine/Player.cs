@@ -111,7 +111,6 @@ namespace UnityEngine
             g_Frame++;
             RunStarts();
             Physics2D.Step(Time.deltaTime);
-            RunStarts();
             foreach (Component c in g_Tickers.ToList())
             {
                 if (Object.Alive(c) && c.m_Started && IsRunning(c))
@@ -386,7 +385,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            g_Timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
+            g_Timers.RemoveAll(t => t.owner == (object)owner && t.method == method);
         }
 
         // Timers keep firing while their object is inactive and stop when it is destroyed.
