@@ -488,6 +488,10 @@ namespace UnityEngine
         private static void RunDestroys()
         {
             List<(Object obj, double at)> due = g_Destroys.Where(d => d.at <= g_Time + 1e-6).ToList();
+            if (due.Count == 0)
+            {
+                return;
+            }
             g_Destroys.RemoveAll(d => d.at <= g_Time + 1e-6);
             foreach ((Object obj, double at) in due)
             {
