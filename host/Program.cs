@@ -108,8 +108,14 @@ public static class Program
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();
+        bool world = false;
         foreach (var (go, _, depth) in Scene.All(true))
         {
+            // Objects outside the Canvas stand in the world and show their place.
+            if (depth == 0)
+            {
+                world = go.name != "Canvas";
+            }
             sb.Append(' ', 2 * depth).Append(Scene.Label(go.transform));
             Text text = go.GetComponent<Text>();
             if (text)
@@ -146,7 +152,7 @@ public static class Program
             {
                 sb.Append(" state=").Append(animator.CurrentState ?? "none").Append(animator.enabled ? "" : " (off)");
             }
-            if (sr || go.GetComponent<Collider2D>())
+            if (world || sr || go.GetComponent<Collider2D>())
             {
                 Vector3 p = go.transform.position;
                 sb.Append(" at (").Append(p.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(", ")

@@ -60,7 +60,7 @@ public class FunctionPanel_Build : MonoBehaviour
                 newBuildItem.m_ItemBuildSprite = bc.g_BuildSpriteRenderer.sprite;
                 newBuildItem.m_ItemBuildName = bc.g_BuildName;
                 newBuildItem.m_ItemBuildPrefsName = item.name;
-                newBuildItem.m_ItemBuildNumber = bc.g_BuildNumber;
+                newBuildItem.m_ItemBuildNumber = LevelManager.Instance.TryGetBuildNumber(item.name);
                 newBuildItem.m_ItemBuildInfo = bc.g_BuildInfo;
                 newBuildItem.m_ItemBuildHairBall = decimal.Parse(bc.g_BuildDefaultMakeHairBall);
                 newBuildItem.m_ItemBuildDefaultHairBall = decimal.Parse(bc.g_BuildDefaultMakeHairBall);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -45,10 +47,48 @@ public class BuildTests
         Game.Click("BuildButton");
         Assert.Equal("1个", Game.Text(Item(0) + "Number"));
         long before = Game.Count;
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
         Assert.Equal("2", PlayerPrefs.GetString("BUILDDATA#goods01"));
         Assert.Equal(before - 1616, Game.Count);
         Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void AnAdDuringTheCountdownFinishesTheBuild()
+    {
+        Game.Start();
+        LevelManager.Instance.g_HairBallCount = 5000;
+        Game.Click("BuildButton");
+        Game.Click(Item(0) + "Bottom/Make");
+        Player.Wait(2f);
+
+        Game.Click(Item(0) + "AdMake");
+        Player.Wait(1.5f);
+
+        Assert.Equal("1", PlayerPrefs.GetString("BUILDDATA#goods01"));
+        Assert.Equal(4000, Game.Count);
+        Assert.True(Game.Find(Item(0) + "Bottom").activeSelf);
+    }
+
+    [Fact]
+    public void AfterARelaunchTheMultiplierCountsTheSavedBuilds()
+    {
+        string save = Path.Combine(Path.GetTempPath(), "build-" + Guid.NewGuid().ToString("N") + ".json");
+        for (int launch = 0; launch < 2; launch++)
+        {
+            TJAds.g_HasAd = true;
+            Scene.Start(save);
+            Player.Wait(2f);
+            LevelManager.Instance.g_HairBallCount = 100000;
+            Game.Click("BuildButton");
+            Game.Click(Item(0) + "AdMake");
+            PlayerPrefs.Save();
+        }
+        File.Delete(save);
+
+        // 1 + (log2(0.5 + 0.035 n) + 1) / 3 with n = 2 saved builds
+        Assert.Equal("2", PlayerPrefs.GetString("BUILDDATA#goods01"));
+        Assert.Equal(1.0630, PlayerPrefs.GetFloat("BUILDMULTIPLE#goods01"), 4);
     }
 
     [Fact]
@@ -59,10 +99,10 @@ public class BuildTests
         Game.Click("BuildButton");
         Assert.Equal("1,000", Price(0));
 
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
         Assert.Equal(99000, Game.Count);
         Assert.Equal("1,616", Price(0));
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
         Assert.Equal(99000 - 1616, Game.Count);
         Assert.Equal("2,238", Price(0));
 
@@ -72,7 +112,7 @@ public class BuildTests
         // (long)(2238.16 / 1.25) = 1790, then / 2
         Assert.Equal("895", Price(0));
         long before = Game.Count;
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
         Assert.Equal(before - 895, Game.Count);
     }
 
@@ -83,13 +123,13 @@ public class BuildTests
         LevelManager.Instance.g_HairBallCount = 1000000;
         Game.Click("BuildButton");
 
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
         // 1 + (log2(0.5 + 0.035 n) + 1) / 3 with n = 1, then n = 2
         Assert.Equal(1.0325, PlayerPrefs.GetFloat("BUILDMULTIPLE#goods01"), 4);
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
         Assert.Equal(1.0630, PlayerPrefs.GetFloat("BUILDMULTIPLE#goods01"), 4);
-        Game.Click(Item(1) + "Bottom/AdMake");
-        Game.Click(Item(2) + "Bottom/AdMake");
+        Game.Click(Item(1) + "AdMake");
+        Game.Click(Item(2) + "AdMake");
         // -(1 + (log2(0.535) + 1) / 12)
         Assert.Equal(-1.0081, PlayerPrefs.GetFloat("BUILDMULTIPLE#goods03"), 4);
 
@@ -111,7 +151,7 @@ public class BuildTests
         Assert.False(Make(1).interactable);
         Assert.Equal("？？？？", Price(1));
 
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
 
         Assert.Equal(1, PlayerPrefs.GetInt("BuildMenuUnlockIndex"));
         Assert.True(Make(1).interactable);
@@ -128,11 +168,11 @@ public class BuildTests
         LevelManager.Instance.g_HairBallCount = 1000000;
         Game.Click("BuildButton");
 
-        Game.Click(Item(0) + "Bottom/AdMake");
+        Game.Click(Item(0) + "AdMake");
 
         Assert.Equal("10个", Game.Text(Item(0) + "Number"));
         Assert.False(Make(0).interactable);
-        Assert.False(Game.Find(Item(0) + "Bottom/AdMake").GetComponent<Button>().interactable);
+        Assert.False(Game.Find(Item(0) + "AdMake").GetComponent<Button>().interactable);
         Assert.Equal("build_button_off", Make(0).targetGraphic.GetComponent<Image>().sprite.name);
     }
 
