@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -73,12 +72,10 @@ public class BuildTests
     [Fact]
     public void AfterARelaunchTheMultiplierCountsTheSavedBuilds()
     {
-        string save = Path.Combine(Path.GetTempPath(), "build-" + Guid.NewGuid().ToString("N") + ".json");
+        string save = Game.NewSave();
         for (int launch = 0; launch < 2; launch++)
         {
-            TJAds.g_HasAd = true;
-            Scene.Start(save);
-            Player.Wait(2f);
+            Game.Start(save: save);
             LevelManager.Instance.g_HairBallCount = 100000;
             Game.Click("BuildButton");
             Game.Click(Item(0) + "AdMake");

@@ -9,12 +9,20 @@ using Xunit;
 /// </summary>
 static class Game
 {
-    public static void Start(int seed = 1)
+    public static void Start(int seed = 1, string save = null)
     {
         UnityEngine.Random.InitState(seed);
         TJAds.g_HasAd = true;
-        Scene.Start(null);
+        Scene.Start(save);
         Player.Wait(2f);
+    }
+
+    /// <summary>
+    /// A new save file's path in the temp folder, for tests that launch more than once.
+    /// </summary>
+    public static string NewSave()
+    {
+        return Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid().ToString("N") + ".json");
     }
 
     public static long Count

@@ -44,11 +44,6 @@ public class HairBallTests
         Scene.Start(save);
     }
 
-    static string NewSave()
-    {
-        return Path.Combine(Path.GetTempPath(), "hairball-" + Guid.NewGuid().ToString("N") + ".json");
-    }
-
     [Fact]
     public void PettingTheCatThrowsTwoToFourBallsAndUsesTheAllowance()
     {
@@ -108,9 +103,8 @@ public class HairBallTests
     [Fact]
     public void ALaunchThreeMinutesAfterTheLastPaysThreeRoundsOfDrops()
     {
-        string save = NewSave();
-        Scene.Start(save);
-        Player.Wait(2f);
+        string save = Game.NewSave();
+        Game.Start(save: save);
         Relaunch(save, 3.5);
 
         Player.Wait(7f);
@@ -286,9 +280,8 @@ public class HairBallTests
     [Fact]
     public void TheOfflinePayoutIsNothingForABackwardClockAndTenRoundsAtMost()
     {
-        string save = NewSave();
-        Scene.Start(save);
-        Player.Wait(2f);
+        string save = Game.NewSave();
+        Game.Start(save: save);
 
         Relaunch(save, -60);
         Player.Wait(21f);

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -20,16 +19,14 @@ public class StartTests
     [Fact]
     public void ALaterLaunchRestoresTheCountAndTheCurrentCat()
     {
-        string save = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N") + ".json");
-        Scene.Start(save);
-        Player.Wait(2f);
+        string save = Game.NewSave();
+        Game.Start(save: save);
         PlayerPrefs.SetString("CATDATA#03", "1");
         PlayerPrefs.SetString("CurrentUseCatName", "03");
         PlayerPrefs.SetString("CurrentHairBallCount", "12345");
         PlayerPrefs.Save();
 
-        Scene.Start(save);
-        Player.Wait(2f);
+        Game.Start(save: save);
 
         Assert.Equal("12,345", Game.Text("RightTopPanel/HairBallCount"));
         Assert.Equal("03", CatController.Instance.name);
