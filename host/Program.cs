@@ -27,6 +27,7 @@ public static class Program
                 Run(command, rest);
             }
         }
+        Player.Quit();
         PlayerPrefs.Save();
     }
 

@@ -29,6 +29,7 @@ public class BuildController : MonoBehaviour
         get { return m_BuildNumber; }
         set
         {
+            m_BuildNumber = value;
             OnBuildControllerNumberChange(value);
         }
     }

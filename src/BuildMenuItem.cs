@@ -175,9 +175,8 @@ public class BuildMenuItem : MonoBehaviour
             m_BuildImage.sprite = m_ItemBuildSprite;
             m_BuildNameText.text = m_ItemBuildName;
             m_BuildInfoText.text = m_ItemBuildInfo;
-            // "C0" prints currency without decimals and Substring(1) drops a one-character leading
-            // symbol, e.g. "$1,212" → "1,212".
-            m_BuildHairBallText.text = m_ItemCurrentBuildHairBall.ToString("C0").Substring(1);
+            // "N0" prints the number without decimals and with group separators, e.g. "1,212".
+            m_BuildHairBallText.text = m_ItemCurrentBuildHairBall.ToString("N0");
 
             //是否到达上限
             if (tempBuildCurrentNumber >= LevelManager.Instance.g_BuildUpdateMaxLevel)
@@ -212,7 +211,7 @@ public class BuildMenuItem : MonoBehaviour
             m_BuildNameText.text = "？？？？";
             m_BuildNumberText.text = string.Empty;
             m_CurrentFlag = "制作";
-            m_BuildHairBallText.text = m_ItemCurrentBuildHairBall.ToString("C0").Substring(1);
+            m_BuildHairBallText.text = m_ItemCurrentBuildHairBall.ToString("N0");
             m_BuildImage.sprite = m_BuildNoneSprite;
 
             if (LevelManager.Instance.g_HairBallCount >= m_ItemCurrentBuildHairBall)

@@ -26,6 +26,11 @@ public class BuildObject : MonoBehaviour
 
     bool m_IsFirstAwake = true;
 
+    /// <summary>
+    /// True from Hide until Show: the object may still be active while it shrinks away.
+    /// </summary>
+    public bool g_IsHiding { get; private set; }
+
     private void Awake()
     {
         // Show calls Awake directly, so this guard captures the scale only once, never from an
@@ -70,6 +75,7 @@ public class BuildObject : MonoBehaviour
         // Starts at 70% of full scale; any running show or hide coroutine is stopped before
         // growing.
         transform.localScale = m_DefaultScale_Show;
+        g_IsHiding = false;
 
         gameObject.SetActive(true);
         StopAllCoroutines();
@@ -81,6 +87,7 @@ public class BuildObject : MonoBehaviour
         if (!gameObject.activeSelf)
             return;
 
+        g_IsHiding = true;
         StopAllCoroutines();
         StartCoroutine(HideFunc());
     }

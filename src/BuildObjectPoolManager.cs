@@ -64,9 +64,9 @@ public class BuildObjectPoolManager : MonoBehaviour
             }
             if (flag)
             {
-                // Show is called only for inactive children, but Hide is called on every
-                // unreferenced child, even if it is already hidden.
-                if (!transform2.gameObject.activeSelf)
+                // Show is called for inactive children and for those still shrinking away, but
+                // Hide is called on every unreferenced child, even if it is already hidden.
+                if (!transform2.gameObject.activeSelf || transform2.gameObject.GetComponent<BuildObject>().g_IsHiding)
                 {
                     transform2.gameObject.GetComponent<BuildObject>().Show();
                 }

@@ -135,17 +135,16 @@ public class CatController : MonoBehaviour
         if (EventSystem.current.IsPointerOverGameObject())
             return;
 
-        // Divided on press and multiplied back on release; both return early over UI, so a press
-        // that starts and ends the same way keeps the scale.
+        // Divided on press; the release restores the default scale, over UI or not.
         transform.localScale /= LevelManager.Instance.g_ClickCatScaleValue;
     }
 
     public void OnMouseUp()
     {
+        transform.localScale = m_DefaultCatScale;
+
         if (EventSystem.current.IsPointerOverGameObject())
             return;
-
-        transform.localScale *= LevelManager.Instance.g_ClickCatScaleValue;
 
         // Only a release over this cat counts as a tap; the scale is restored first either way.
         if (LevelManager.CameraTouchRayObject() != gameObject)

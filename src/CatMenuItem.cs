@@ -84,6 +84,10 @@ public class CatMenuItem : MonoBehaviour
         int temp_CurrentCatLevel = LevelManager.Instance.TryGetCatLevel(this.m_ItemCatPrefsName);
         m_ItemButton.interactable = true;
         Image temp_ButtonImage = m_ItemButton.targetGraphic as Image;
+        // An owned cat's next price is the saved cost plus the level-up value, times 1.01, e.g.
+        // (100 + 10) * 1.01 = 111.1.
+        if (LevelManager.Instance.CheckCatIsOwnered(this.m_ItemCatPrefsName))
+            m_ItemCatHairBall = (decimal.Parse(PlayerPrefs.GetString("CATHAIRBALLDATA#" + this.m_ItemCatPrefsName, this.m_ItemCatDefaultHairBall.ToString())) + this.m_ItemCatLevelUpValue) * 1.01M;
         // The price shown and compared is the stored cost divided by the "goods03" and "goods06"
         // multiples, taken as absolute values.
         m_ItemCurrentCatHairBall = (long)(m_ItemCatHairBall / decimal.Parse(Mathf.Abs(PlayerPrefs.GetFloat("BUILDMULTIPLE#goods03", 1f)).ToString()));
@@ -94,10 +98,6 @@ public class CatMenuItem : MonoBehaviour
             m_CatImage.sprite = m_ItemCatSprite;
             m_CatNameText.text = m_ItemCatName;
             m_CatInfoText.text = m_ItemCatInfo;
-            // The next price is the saved cost plus the level-up value, times 1.01, e.g. (100 +
-            // 10) * 1.01 = 111.1. It is computed after this pass's price, so it shows on the next
-            // refresh.
-            m_ItemCatHairBall = (decimal.Parse(PlayerPrefs.GetString("CATHAIRBALLDATA#" + this.m_ItemCatPrefsName, this.m_ItemCatDefaultHairBall.ToString())) + this.m_ItemCatLevelUpValue) * 1.01M;
             m_CatLevelText.text = "等级 " + temp_CurrentCatLevel;
             // At max level the button is locked and the method returns before the price text is
             // set.
@@ -147,9 +147,8 @@ public class CatMenuItem : MonoBehaviour
             }
         }
 
-        // The "C0" currency format is used for grouping; Substring(1) removes the leading
-        // one-character currency symbol.
-        m_CatHairBallText.text = m_ItemCurrentCatHairBall.ToString("C0").Substring(1);
+        // The "N0" format is used for grouping.
+        m_CatHairBallText.text = m_ItemCurrentCatHairBall.ToString("N0");
 
         // Rows more than one past the unlock index are locked; rows past the index also hide their
         // price.

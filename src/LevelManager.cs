@@ -136,6 +136,7 @@ public class LevelManager : MonoBehaviour
 
     private void OnApplicationQuit()
     {
+        PlayerPrefs.SetString("LastQuitGameTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
     }
 
     private void UpdateInvokeFishBuffEffect()
@@ -247,9 +248,8 @@ public class LevelManager : MonoBehaviour
         {
             TJApp.Quit();
         }
-        // "C0" gives a whole-number currency string with group separators. Substring(1) removes a
-        // one-character leading currency symbol, so 1234567 shows as "1,234,567".
-        this.m_HairBallCountText.text = this.m_HairBallCount.ToString("C0").Substring(1);
+        // "N0" gives a whole number with group separators, so 1234567 shows as "1,234,567".
+        this.m_HairBallCountText.text = this.m_HairBallCount.ToString("N0");
         // Taps that land on UI never collect balls.
         if (LevelManager.IsCurrentPointerOverUIObject())
         {
@@ -359,7 +359,7 @@ public class LevelManager : MonoBehaviour
         Collider2D[] array = Physics2D.OverlapCircleAll(position, this.g_GetHairBallCheckRadius, 512);
         for (int i = 0; i < array.Length; i++)
         {
-            if (i > this.g_GetHairBallSingleMaxCount)
+            if (i >= this.g_GetHairBallSingleMaxCount)
             {
                 break;
             }

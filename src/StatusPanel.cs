@@ -30,16 +30,15 @@ public class StatusPanel : MonoBehaviour
         // Abs makes the subtraction order irrelevant. Only whole days are shown.
         m_PlayGameTimeText.text = Mathf.Abs((firstPlayDate - nowTime).Days) + "天";
 
-        // "C0" adds group separators with no decimals. Substring(1) drops the first character, so
-        // "$12,345" becomes "12,345".
-        m_ClickCatNumberText.text = PlayerPrefs.GetInt("COUNT#ClickCatNumber", 0).ToString("C0").Substring(1);
+        // "N0" adds group separators with no decimals, e.g. "12,345".
+        m_ClickCatNumberText.text = PlayerPrefs.GetInt("COUNT#ClickCatNumber", 0).ToString("N0");
         // These two counters are stored as strings and parsed as long, so they are not limited to
         // the int range of the others.
-        m_ClickHairBallCreatNumberText.text = long.Parse(PlayerPrefs.GetString("COUNT#ClickHairBallCreatNumber", "0")).ToString("C0").Substring(1);
-        m_HairBallCreatNumberText.text = long.Parse(PlayerPrefs.GetString("COUNT#HairBallCreatNumber", "0")).ToString("C0").Substring(1);
-        m_HairBallMaxNumberText.text = PlayerPrefs.GetInt("COUNT#HairBallMaxNumber", 0).ToString("C0").Substring(1);
-        m_ClickHairBallNumberText.text = PlayerPrefs.GetInt("COUNT#ClickHairBallNumber", 0).ToString("C0").Substring(1);
-        m_AutoHairBallNumberText.text = PlayerPrefs.GetInt("COUNT#AutoHairBallNumber", 0).ToString("C0").Substring(1);
+        m_ClickHairBallCreatNumberText.text = long.Parse(PlayerPrefs.GetString("COUNT#ClickHairBallCreatNumber", "0")).ToString("N0");
+        m_HairBallCreatNumberText.text = long.Parse(PlayerPrefs.GetString("COUNT#HairBallCreatNumber", "0")).ToString("N0");
+        m_HairBallMaxNumberText.text = PlayerPrefs.GetInt("COUNT#HairBallMaxNumber", 0).ToString("N0");
+        m_ClickHairBallNumberText.text = PlayerPrefs.GetInt("COUNT#ClickHairBallNumber", 0).ToString("N0");
+        m_AutoHairBallNumberText.text = PlayerPrefs.GetInt("COUNT#AutoHairBallNumber", 0).ToString("N0");
 
 
 

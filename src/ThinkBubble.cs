@@ -11,7 +11,8 @@ public class ThinkBubble : MonoBehaviour
 
     private void OnEnable()
     {
-        // The hide timer restarts each time the bubble is enabled.
+        // The hide timer restarts each time the bubble is enabled; a pending one is dropped.
+        base.CancelInvoke("HideCurrentObject");
         base.Invoke("HideCurrentObject", this.m_BubbleShowTime);
     }
 

@@ -17,7 +17,7 @@ public class test : MonoBehaviour
         Vector3[] beizerList = BezierUtils.GetBeizerList(this.start.position, this.point.position, this.end.position, 3);
         foreach (Vector3 position in beizerList)
         {
-            UnityEngine.Object.Instantiate<GameObject>(GameObject.CreatePrimitive(PrimitiveType.Sphere), position, Quaternion.identity);
+            GameObject.CreatePrimitive(PrimitiveType.Sphere).transform.position = position;
         }
     }
 

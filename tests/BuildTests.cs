@@ -197,6 +197,9 @@ public class BuildTests
         Player.Wait(1f);
         Assert.False(Game.Find("Build_goods01").activeSelf);
         Game.Click("goods01/Icon");
+        // Picked again while it still shrinks away, it stays.
+        Game.Click("0/BuildSettingItem_Delete");
+        Game.Click("goods01/Icon");
         Game.Click("BuildSettingPanel/Sure");
         Player.Wait(1f);
 

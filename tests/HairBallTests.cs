@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +56,25 @@ public class HairBallTests
         Assert.Equal(200 - Game.Balls.childCount, Level.g_CurrentAllowCreateHairBallCount);
         Assert.Equal(1, Saved("COUNT#ClickCatNumber"));
         Assert.Empty(Player.Errors);
+    }
+
+    [Fact]
+    public void APressOnTheCatThatEndsOverTheUIGivesBackItsSize()
+    {
+        Game.Start();
+        CatController cat = CatController.Instance;
+        Vector3 size = cat.transform.localScale;
+        FieldInfo overUI = typeof(Player).GetField("g_PointerOverUI", BindingFlags.NonPublic | BindingFlags.Static);
+
+        cat.OnMouseDown();
+        overUI.SetValue(null, true);
+        cat.OnMouseUp();
+        Assert.Equal(size, cat.transform.localScale);
+
+        cat.OnMouseDown();
+        overUI.SetValue(null, false);
+        cat.OnMouseUp();
+        Assert.Equal(size, cat.transform.localScale);
     }
 
     [Fact]

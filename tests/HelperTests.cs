@@ -69,7 +69,7 @@ public class HelperTests
     {
         Game.Start();
 
-        Vector3[] spheres = Scene.All().Where(x => x.go.name == "Sphere(Clone)").Select(x => x.go.transform.position).ToArray();
+        Vector3[] spheres = Scene.All().Where(x => x.go.name == "Sphere").Select(x => x.go.transform.position).ToArray();
 
         Assert.Equal(3, spheres.Length);
         Assert.Equal(new Vector3(2f, 0f, 0f), spheres[2]);

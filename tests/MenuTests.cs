@@ -83,9 +83,11 @@ public class MenuTests
         for (int level = 2; level <= 12; level++)
         {
             long before = Game.Count;
+            price = (price + 10m) * 1.01m;
+            // The price shown is the one the click takes.
+            Assert.Equal(((long)(price / 2m)).ToString("N0"), Game.Text("CatMenuItem(Clone)[0]/Button/Price"));
             Game.Click("CatMenuItem(Clone)[0]/Button");
 
-            price = (price + 10m) * 1.01m;
             Assert.Equal(before - (long)(price / 2m), Game.Count);
             // From level 11 on, cat 00's growth value 5 times the level's random value is added.
             decimal added = level < 11 ? 0m : 5m * decimal.Parse(LevelManager.Instance.g_HairBallRandomValueGroup[level - 11]);

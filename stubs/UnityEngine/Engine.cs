@@ -48,7 +48,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Console.WriteLine("application quit");
-            Player.HasQuit = true;
+            Player.Quit();
         }
     }
 

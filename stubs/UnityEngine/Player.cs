@@ -179,6 +179,23 @@ namespace UnityEngine
             Frame();
         }
 
+        // Sends OnApplicationQuit to the running scripts once, then ends the player loop.
+        public static void Quit()
+        {
+            if (HasQuit)
+            {
+                return;
+            }
+            foreach (Component c in g_Components.ToList())
+            {
+                if (Object.Alive(c) && IsRunning(c))
+                {
+                    Send(c, "OnApplicationQuit");
+                }
+            }
+            HasQuit = true;
+        }
+
         private static void ClearInput()
         {
             g_MouseDown = false;
