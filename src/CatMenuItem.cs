@@ -84,16 +84,17 @@ public class CatMenuItem : MonoBehaviour
         int temp_CurrentCatLevel = LevelManager.Instance.TryGetCatLevel(this.m_ItemCatPrefsName);
         m_ItemButton.interactable = true;
         Image temp_ButtonImage = m_ItemButton.targetGraphic as Image;
+        bool temp_IsOwnered = LevelManager.Instance.CheckCatIsOwnered(this.m_ItemCatPrefsName);
         // An owned cat's next price is the saved cost plus the level-up value, times 1.01, e.g.
         // (100 + 10) * 1.01 = 111.1.
-        if (LevelManager.Instance.CheckCatIsOwnered(this.m_ItemCatPrefsName))
+        if (temp_IsOwnered)
             m_ItemCatHairBall = (decimal.Parse(PlayerPrefs.GetString("CATHAIRBALLDATA#" + this.m_ItemCatPrefsName, this.m_ItemCatDefaultHairBall.ToString())) + this.m_ItemCatLevelUpValue) * 1.01M;
         // The price shown and compared is the stored cost divided by the "goods03" and "goods06"
         // multiples, taken as absolute values.
         m_ItemCurrentCatHairBall = (long)(m_ItemCatHairBall / decimal.Parse(Mathf.Abs(PlayerPrefs.GetFloat("BUILDMULTIPLE#goods03", 1f)).ToString()));
         m_ItemCurrentCatHairBall = (long)(m_ItemCurrentCatHairBall / decimal.Parse(Mathf.Abs(PlayerPrefs.GetFloat("BUILDMULTIPLE#goods06", 1f)).ToString()));
 
-        if (LevelManager.Instance.CheckCatIsOwnered(this.m_ItemCatPrefsName))
+        if (temp_IsOwnered)
         {
             m_CatImage.sprite = m_ItemCatSprite;
             m_CatNameText.text = m_ItemCatName;

@@ -84,11 +84,12 @@ public class MenuTests
         {
             long before = Game.Count;
             price = (price + 10m) * 1.01m;
+            long cost = (long)(price / 2m);
             // The price shown is the one the click takes.
-            Assert.Equal(((long)(price / 2m)).ToString("N0"), Game.Text("CatMenuItem(Clone)[0]/Button/Price"));
+            Assert.Equal(cost.ToString("N0"), Game.Text("CatMenuItem(Clone)[0]/Button/Price"));
             Game.Click("CatMenuItem(Clone)[0]/Button");
 
-            Assert.Equal(before - (long)(price / 2m), Game.Count);
+            Assert.Equal(before - cost, Game.Count);
             // From level 11 on, cat 00's growth value 5 times the level's random value is added.
             decimal added = level < 11 ? 0m : 5m * decimal.Parse(LevelManager.Instance.g_HairBallRandomValueGroup[level - 11]);
             click = level < 11 ? click * factor[level - 2] : click + added;
