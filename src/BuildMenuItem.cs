@@ -155,8 +155,7 @@ public class BuildMenuItem : MonoBehaviour
         if (tempBuildCurrentNumber >= 1)
         {
             //建筑上涨数值计算
-            decimal _temp = (decimal.Parse(PlayerPrefs.GetString("BUILDHAIRBALLDATA#" + m_ItemBuildPrefsName, m_ItemBuildDefaultHairBallGrowUpValue.ToString())) + m_ItemBuildDefaultHairBallGrowUpValue) * 1.01m;
-            m_ItemBuildHairBall = _temp;
+            m_ItemBuildHairBall = (decimal.Parse(PlayerPrefs.GetString("BUILDHAIRBALLDATA#" + m_ItemBuildPrefsName, m_ItemBuildDefaultHairBallGrowUpValue.ToString())) + m_ItemBuildDefaultHairBallGrowUpValue) * 1.01m;
         }
 
         m_ItemCurrentBuildHairBall = (long)m_ItemBuildHairBall;
@@ -165,7 +164,7 @@ public class BuildMenuItem : MonoBehaviour
         // each time; e.g. 1212 / 1.2 = 1010. A stored zero makes the division throw.
         m_ItemCurrentBuildHairBall = (long)(m_ItemBuildHairBall / decimal.Parse(Mathf.Abs(PlayerPrefs.GetFloat("BUILDMULTIPLE#goods05", 1)).ToString()));
 
-        m_ItemCurrentBuildHairBall = (long)((decimal)m_ItemCurrentBuildHairBall / decimal.Parse(Mathf.Abs(PlayerPrefs.GetFloat("BUILDMULTIPLE#goods08", 1)).ToString()));
+        m_ItemCurrentBuildHairBall = (long)(m_ItemCurrentBuildHairBall / decimal.Parse(Mathf.Abs(PlayerPrefs.GetFloat("BUILDMULTIPLE#goods08", 1)).ToString()));
 
         if (LevelManager.Instance.CheckBuildIsOwnered(m_ItemBuildPrefsName))
         {

@@ -79,8 +79,9 @@ public class CatController : MonoBehaviour
         float temp_RandomCatShowBubbleTime = LevelManager.Instance.g_RandomCatShowBubbleTime;
         float temp_CatInvokeTime = LevelManager.Instance.g_InvokeTimerCatFunctionTime;
 
-        // Every 60 s the bubble rolls for a chance to appear; see ShowCatThinkBubble.
-        InvokeRepeating("ShowCatThinkBubble", 60, 60);
+        // Every g_RandomCatShowBubbleTime seconds (60 by default) the bubble rolls for a chance to
+        // appear; see ShowCatThinkBubble.
+        InvokeRepeating("ShowCatThinkBubble", temp_RandomCatShowBubbleTime, temp_RandomCatShowBubbleTime);
         InvokeRepeating("InvokeCatTimerFunctions", temp_CatInvokeTime, temp_CatInvokeTime);
         InvokeRepeating("RandomTimeCreateHairBalls", 30, 30);
     }
@@ -99,7 +100,7 @@ public class CatController : MonoBehaviour
                 // 2 or 3.
                 for (int _k = 0; _k < UnityEngine.Random.Range(2, 4); _k++)
                     LevelManager.Instance.RandomCreateHairBalls(LevelManager.Instance.g_HairBallSingleAddValue_Auto,
-                        AssetManager.Instance.g_CatControllersClass[_i].m_CatHairBallSprites[0], (Vector3)Vector2.zero, UnityEngine.Random.Range(-1.6f, 1.6f), UnityEngine.Random.Range(4f, 8f), 1);
+                        AssetManager.Instance.g_CatControllersClass[_i].m_CatHairBallSprites[0], Vector3.zero, UnityEngine.Random.Range(-1.6f, 1.6f), UnityEngine.Random.Range(4f, 8f), 1);
             }
         }
     }

@@ -94,8 +94,8 @@ public class FunctionPanel_Cat : MonoBehaviour
                 catMenuItem.m_ItemDefaultHairBallGrowUpValue_Click = decimal.Parse(cat.g_CatDefaultHairBallGrowUpValue_Click);
                 catMenuItem.m_ItemDefaultHairBallGrowUpValue_Auto = decimal.Parse(cat.g_CatDefaultHairBallGrowUpValue_Auto);
 
-                catMenuItem.m_ItemDefaultHairBall_Click = (decimal)cat.g_CatDefaultHairBall_Click;
-                catMenuItem.m_ItemDefaultHairBall_Auto = (decimal)cat.g_CatDefaultHairBall_Auto;
+                catMenuItem.m_ItemDefaultHairBall_Click = cat.g_CatDefaultHairBall_Click;
+                catMenuItem.m_ItemDefaultHairBall_Auto = cat.g_CatDefaultHairBall_Auto;
                 catMenuItem.m_ItemIndex = itemIndex; itemIndex++;
             }
         }

@@ -105,7 +105,7 @@ public class HairBall : MonoBehaviour
         temp_HalfPosition.y += 3.5f;
         temp_HalfPosition.x -= (transform.position - (Vector3)m_HairBallBoxPosition).x;
 
-        m_HairBallBackPositions = BezierUtils.GetBeizerList(transform.position, temp_HalfPosition, (Vector3)m_HairBallBoxPosition, 7);
+        m_HairBallBackPositions = BezierUtils.GetBeizerList(transform.position, temp_HalfPosition, m_HairBallBoxPosition, 7);
 
         gameObject.layer = (int)LayerManager.E_Layer.Ignore_Detection_Layer;
 
@@ -174,14 +174,12 @@ public class HairBall : MonoBehaviour
                 if (Vector2.Distance(transform.position, m_HairBallBoxPosition) <= 0.5f)
                 {
                     //收集小球
-                    bool temp_IsAuto = m_IsAutoGetHairBall;
-
-                    if (temp_IsAuto == false)
+                    if (m_IsAutoGetHairBall == false)
                     {
                         PlayerPrefs.SetString("COUNT#ClickHairBallCreatNumber", (decimal.Parse(PlayerPrefs.GetString("COUNT#ClickHairBallCreatNumber", "0")) + m_ThisHairBallValue).ToString());
                         PlayerPrefs.SetString("COUNT#HairBallCreatNumber", (decimal.Parse(PlayerPrefs.GetString("COUNT#HairBallCreatNumber", "0")) + m_ThisHairBallValue).ToString());
                     }
-                    else if (temp_IsAuto == true)
+                    else if (m_IsAutoGetHairBall == true)
                     {
                         PlayerPrefs.SetString("COUNT#HairBallCreatNumber", (decimal.Parse(PlayerPrefs.GetString("COUNT#HairBallCreatNumber", "0")) + m_ThisHairBallValue).ToString());
                     }

@@ -197,18 +197,18 @@ public class LevelManager : MonoBehaviour
         this.g_HairBallSingleAddValue_Click = num;
         // Multipliers apply in sequence, truncating each time. For example, 1000 × 1.5 = 1500,
         // then × 2 = 3000. A missing multiplier counts as 1.
-        this.g_HairBallSingleAddValue_Click = (long)((float)this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods02", 1f));
-        this.g_HairBallSingleAddValue_Click = (long)((float)this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods09", 1f));
-        this.g_HairBallSingleAddValue_Click = (long)((float)this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods14", 1f));
+        this.g_HairBallSingleAddValue_Click = (long)(this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods02", 1f));
+        this.g_HairBallSingleAddValue_Click = (long)(this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods09", 1f));
+        this.g_HairBallSingleAddValue_Click = (long)(this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods14", 1f));
         num = 0L;
         for (int j = 0; j <= 15; j++)
         {
             num += (long)decimal.Parse(PlayerPrefs.GetString("CATCURRENTHAIRBALL_AUTO#" + j.ToString("D2"), "0"));
         }
         this.g_HairBallSingleAddValue_Auto = num;
-        this.g_HairBallSingleAddValue_Auto = (long)((float)this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods01", 1f));
-        this.g_HairBallSingleAddValue_Auto = (long)((float)this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods10", 1f));
-        this.g_HairBallSingleAddValue_Auto = (long)((float)this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods13", 1f));
+        this.g_HairBallSingleAddValue_Auto = (long)(this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods01", 1f));
+        this.g_HairBallSingleAddValue_Auto = (long)(this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods10", 1f));
+        this.g_HairBallSingleAddValue_Auto = (long)(this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods13", 1f));
     }
 
     private void UpdateCurrentNewImage_Cat()
@@ -296,7 +296,7 @@ public class LevelManager : MonoBehaviour
         // The goods11 multiplier applies only to the default hair-ball sprite.
         if (sprite == AssetManager.Instance.g_CatHairBallSprites[0])
         {
-            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods11", 1f));
+            hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods11", 1f));
         }
         PlayerPrefs.SetInt("COUNT#HairBallMaxNumber", PlayerPrefs.GetInt("COUNT#HairBallMaxNumber", 0) + 1);
         if (flag == 0)
@@ -310,9 +310,9 @@ public class LevelManager : MonoBehaviour
         // These multipliers apply only during the 30 s fish buff.
         if (this.m_IsFishEffectTime)
         {
-            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods04", 1f));
-            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods07", 1f));
-            hairball = (long)((float)hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods15", 1f));
+            hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods04", 1f));
+            hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods07", 1f));
+            hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods15", 1f));
         }
         HairBall component = UnityEngine.Object.Instantiate<GameObject>(LevelManager.Instance.g_HairBallObject.gameObject, LevelManager.Instance.g_HairBallObjectPool).GetComponent<HairBall>();
         component.m_ThisHairBallValue = hairball;
