@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BezierUtils
 {
-    static Vector3 CalculateCubicBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
+    static Vector3 CalculateQuadraticBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
     {
         float u = 1 - t;
         float tt = t * t;
@@ -25,8 +25,8 @@ public class BezierUtils
         for (int i = 1; i <= segmentNum; i++)
         {
             float t = i / (float)segmentNum;
-            Vector3 pixel = CalculateCubicBezierPoint(t, startPoint, controlPoint, endPoint);
-            path[i - 1] = pixel;
+            Vector3 point = CalculateQuadraticBezierPoint(t, startPoint, controlPoint, endPoint);
+            path[i - 1] = point;
         }
         return path;
     }

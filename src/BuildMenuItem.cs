@@ -55,7 +55,7 @@ public class BuildMenuItem : MonoBehaviour
     /// Read once when the component is created, so FunctionPanel_Build.Instance must exist by then;
     /// later changes to it are not seen.
     /// </summary>
-    private FunctionPanel_Build tempClass = FunctionPanel_Build.Instance;
+    private FunctionPanel_Build m_FunctionPanelBuild = FunctionPanel_Build.Instance;
 
     public GameObject m_BottomUIGroup;
     public Text m_BuildingText;
@@ -91,7 +91,7 @@ public class BuildMenuItem : MonoBehaviour
                     else
                     {
                         currentTime = 0;
-                        tempClass.OnBuildMenuItemClick(this, currentTime, false);
+                        m_FunctionPanelBuild.OnBuildMenuItemClick(this, currentTime, false);
                     }
                 }
             });
@@ -119,7 +119,7 @@ public class BuildMenuItem : MonoBehaviour
             currentTime = 0;
         }
 
-        tempClass.OnBuildMenuItemClick(this, currentTime, flag);
+        m_FunctionPanelBuild.OnBuildMenuItemClick(this, currentTime, flag);
     }
 
     /// <summary>

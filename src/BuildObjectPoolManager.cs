@@ -37,43 +37,43 @@ public class BuildObjectPoolManager : MonoBehaviour
         {
             this.m_LastBuildOperation[i] = null;
             // A slot stores a child name. The first child with that name wins.
-            string @string = PlayerPrefs.GetString("BUILDPOOLDATA#" + i, "none");
-            if (@string != "none")
+            string buildObjectName = PlayerPrefs.GetString("BUILDPOOLDATA#" + i, "none");
+            if (buildObjectName != "none")
             {
-                foreach (Transform transform in this.m_BuildObjectPoolTransform)
+                foreach (Transform child in this.m_BuildObjectPoolTransform)
                 {
-                    if (transform.name == @string)
+                    if (child.name == buildObjectName)
                     {
-                        this.m_LastBuildOperation[i] = transform;
+                        this.m_LastBuildOperation[i] = child;
                         break;
                     }
                 }
             }
         }
         // Children referenced by a slot are shown, and all others are hidden.
-        foreach (Transform transform2 in this.m_BuildObjectPoolTransform)
+        foreach (Transform child in this.m_BuildObjectPoolTransform)
         {
-            bool flag = false;
+            bool isReferenced = false;
             for (int j = 0; j < this.m_LastBuildOperation.Length; j++)
             {
-                if (this.m_LastBuildOperation[j] == transform2)
+                if (this.m_LastBuildOperation[j] == child)
                 {
-                    flag = true;
+                    isReferenced = true;
                     break;
                 }
             }
-            if (flag)
+            if (isReferenced)
             {
                 // Show is called for inactive children and for those still shrinking away, but
                 // Hide is called on every unreferenced child, even if it is already hidden.
-                if (!transform2.gameObject.activeSelf || transform2.gameObject.GetComponent<BuildObject>().g_IsHiding)
+                if (!child.gameObject.activeSelf || child.gameObject.GetComponent<BuildObject>().g_IsHiding)
                 {
-                    transform2.gameObject.GetComponent<BuildObject>().Show();
+                    child.gameObject.GetComponent<BuildObject>().Show();
                 }
             }
             else
             {
-                transform2.gameObject.GetComponent<BuildObject>().Hide();
+                child.gameObject.GetComponent<BuildObject>().Hide();
             }
         }
     }

@@ -122,8 +122,8 @@ public class CatController : MonoBehaviour
     /// </summary>
     public void ShowCatThinkBubble()
     {
-        float temp_IsShow = UnityEngine.Random.Range(0f, 100f);
-        if (temp_IsShow >= 100 - 5 * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods12", 1f))
+        float temp_ShowValue = UnityEngine.Random.Range(0f, 100f);
+        if (temp_ShowValue >= 100 - 5 * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods12", 1f))
         {
             LevelManager.Play2DAudioClips(m_CatCallAudioClip, 1);
             m_ThinkBubble.m_BubbleShowTime = 30;

@@ -104,7 +104,7 @@ public class FunctionPanel_Build : MonoBehaviour
             }
         }
     }
-    void Star_IEnumerator_CreateBuilding(BuildMenuItem source, float currentTime)
+    void StartCreateBuilding(BuildMenuItem source, float currentTime)
     {
         StartCoroutine(CreateBuilding(source, currentTime));
     }
@@ -113,10 +113,10 @@ public class FunctionPanel_Build : MonoBehaviour
     {
         // Setting this index to true in HasBuildCompleted_Dictionary ends the countdown after the
         // current second.
-        int IEnumerator_CreateBuilding_ID = source.m_ItemIndex;
-        if (!HasBuildCompleted_Dictionary.ContainsKey(IEnumerator_CreateBuilding_ID))
+        int buildIndex = source.m_ItemIndex;
+        if (!HasBuildCompleted_Dictionary.ContainsKey(buildIndex))
         {
-            HasBuildCompleted_Dictionary.Add(IEnumerator_CreateBuilding_ID, false);
+            HasBuildCompleted_Dictionary.Add(buildIndex, false);
         }
 
         // Counts down in whole seconds; 2.5 shows 1.5s, 0.5s and -0.5s before ending.
@@ -127,16 +127,16 @@ public class FunctionPanel_Build : MonoBehaviour
             Debug.Log(source.m_ItemIndex + "----------制作中   " + currentTime + "s");
             yield return new WaitForSeconds(1);//倒计时时间
 
-            if (HasBuildCompleted_Dictionary[IEnumerator_CreateBuilding_ID])
+            if (HasBuildCompleted_Dictionary[buildIndex])
             {
                 currentTime = 0;
                 break;
             }
         }
 
-        if (HasBuildCompleted_Dictionary.ContainsKey(IEnumerator_CreateBuilding_ID))
+        if (HasBuildCompleted_Dictionary.ContainsKey(buildIndex))
         {
-            HasBuildCompleted_Dictionary.Remove(IEnumerator_CreateBuilding_ID);
+            HasBuildCompleted_Dictionary.Remove(buildIndex);
         }
 
         m_IsBuilding = false;
@@ -272,7 +272,7 @@ public class FunctionPanel_Build : MonoBehaviour
         source.m_BottomUIGroup.SetActive(false);
         source.m_BuildingText.gameObject.SetActive(true);
 
-        Star_IEnumerator_CreateBuilding(source, currentTime);
+        StartCreateBuilding(source, currentTime);
     }
 
     public void UpdateAllBuildMenuItems()

@@ -54,7 +54,7 @@ public class HairBall : MonoBehaviour
         Invoke("StopHairBallDownFunction", temp_DownTimer);
     }
 
-    public void ReadyStopHairBallDown2()
+    public void ReadyStopAutoHairBallDown()
     {
         // A negative x velocity spins it one way and a positive one the other; zero leaves the
         // flag unchanged.
@@ -88,10 +88,10 @@ public class HairBall : MonoBehaviour
             temp_ForceDirectionX = -1;
 
         m_ThisRigidbody2D.AddForce(new Vector2(temp_ForceDirectionX, 0), ForceMode2D.Impulse);
-        Invoke("StopHairBallDownFunction2", 0.2f);
+        Invoke("LandHairBall", 0.2f);
     }
 
-    public void StopHairBallDownFunction2()
+    public void LandHairBall()
     {
         // Physics is removed here so the ball can be moved by hand along the curve.
         if (m_ThisRigidbody2D)

@@ -147,20 +147,19 @@ public class LevelManager : MonoBehaviour
     private void CheckLastQuitGameFunction()
     {
         // The default time is far enough in the past that a first launch pays the full 10 rounds.
-        DateTime dateTime = DateTime.Parse(PlayerPrefs.GetString("LastQuitGameTime", "2000-01-01 12:00:00"));
+        DateTime lastQuitTime = DateTime.Parse(PlayerPrefs.GetString("LastQuitGameTime", "2000-01-01 12:00:00"));
         DateTime now = DateTime.Now;
         // The new time is saved before the payout starts, so a second call straight after pays
         // nothing.
         PlayerPrefs.SetString("LastQuitGameTime", now.ToString("yyyy-MM-dd HH:mm:ss"));
         // Minutes away are capped to 0..10, one round per minute. For example, 45 minutes away
         // gives 10 rounds, and a clock set backwards gives 0.
-        int num = (int)Mathf.Clamp((float)(now - dateTime).TotalMinutes, 0f, 10f);
-        base.StartCoroutine(this.CheckLastQuitGameFunction2(num));
+        int rounds = (int)Mathf.Clamp((float)(now - lastQuitTime).TotalMinutes, 0f, 10f);
+        base.StartCoroutine(this.CreateLastQuitGameHairBalls(rounds));
     }
 
-    private IEnumerator CheckLastQuitGameFunction2(int count)
+    private IEnumerator CreateLastQuitGameHairBalls(int count)
     {
-        Sprite tempSprite = CatController.Instance.m_CatHairBallSprites[0];
         for (int i = 0; i < count; i++)
         {
             // Cat slots 00..14. Only slots that have saved CATDATA drop balls.
@@ -188,24 +187,24 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void UpdateCurrentHairBallSingleAddValue()
     {
-        long num = 0L;
+        long total = 0L;
         for (int i = 0; i <= 15; i++)
         {
             // The saved values may hold decimals. The cast to long drops the fraction.
-            num += (long)decimal.Parse(PlayerPrefs.GetString("CATCURRENTHAIRBALL_CLICK#" + i.ToString("D2"), "0"));
+            total += (long)decimal.Parse(PlayerPrefs.GetString("CATCURRENTHAIRBALL_CLICK#" + i.ToString("D2"), "0"));
         }
-        this.g_HairBallSingleAddValue_Click = num;
+        this.g_HairBallSingleAddValue_Click = total;
         // Multipliers apply in sequence, truncating each time. For example, 1000 × 1.5 = 1500,
         // then × 2 = 3000. A missing multiplier counts as 1.
         this.g_HairBallSingleAddValue_Click = (long)(this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods02", 1f));
         this.g_HairBallSingleAddValue_Click = (long)(this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods09", 1f));
         this.g_HairBallSingleAddValue_Click = (long)(this.g_HairBallSingleAddValue_Click * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods14", 1f));
-        num = 0L;
+        total = 0L;
         for (int j = 0; j <= 15; j++)
         {
-            num += (long)decimal.Parse(PlayerPrefs.GetString("CATCURRENTHAIRBALL_AUTO#" + j.ToString("D2"), "0"));
+            total += (long)decimal.Parse(PlayerPrefs.GetString("CATCURRENTHAIRBALL_AUTO#" + j.ToString("D2"), "0"));
         }
-        this.g_HairBallSingleAddValue_Auto = num;
+        this.g_HairBallSingleAddValue_Auto = total;
         this.g_HairBallSingleAddValue_Auto = (long)(this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods01", 1f));
         this.g_HairBallSingleAddValue_Auto = (long)(this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods10", 1f));
         this.g_HairBallSingleAddValue_Auto = (long)(this.g_HairBallSingleAddValue_Auto * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods13", 1f));
@@ -314,32 +313,32 @@ public class LevelManager : MonoBehaviour
             hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods07", 1f));
             hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods15", 1f));
         }
-        HairBall component = UnityEngine.Object.Instantiate<GameObject>(LevelManager.Instance.g_HairBallObject.gameObject, LevelManager.Instance.g_HairBallObjectPool).GetComponent<HairBall>();
-        component.m_ThisHairBallValue = hairball;
-        component.m_BallSpriteRenderer.sprite = sprite;
+        HairBall newHairBall = UnityEngine.Object.Instantiate<GameObject>(LevelManager.Instance.g_HairBallObject.gameObject, LevelManager.Instance.g_HairBallObjectPool).GetComponent<HairBall>();
+        newHairBall.m_ThisHairBallValue = hairball;
+        newHairBall.m_BallSpriteRenderer.sprite = sprite;
         if (flag == 0)
         {
-            component.transform.position = position;
-            component.m_ThisRigidbody2D.AddForce(new Vector2(forceX, forceY), ForceMode2D.Impulse);
+            newHairBall.transform.position = position;
+            newHairBall.m_ThisRigidbody2D.AddForce(new Vector2(forceX, forceY), ForceMode2D.Impulse);
         }
         else if (flag == 1)
         {
-            component.m_IsAutoHairBall = true;
-            component.m_ThisRigidbody2D.constraints = RigidbodyConstraints2D.FreezePositionY;
-            float num = UnityEngine.Random.Range(1f, 4f);
+            newHairBall.m_IsAutoHairBall = true;
+            newHairBall.m_ThisRigidbody2D.constraints = RigidbodyConstraints2D.FreezePositionY;
+            float sideForce = UnityEngine.Random.Range(1f, 4f);
             // The integer Range excludes its upper bound, so this picks side 0 or 1.
             switch (UnityEngine.Random.Range(0, 2))
             {
                 case 0:
-                    component.transform.position = new Vector3(-3.2f, UnityEngine.Random.Range(-1.2f, -2.2f), 0f);
-                    component.m_ThisRigidbody2D.AddForce(new Vector2(num, 0f), ForceMode2D.Impulse);
+                    newHairBall.transform.position = new Vector3(-3.2f, UnityEngine.Random.Range(-1.2f, -2.2f), 0f);
+                    newHairBall.m_ThisRigidbody2D.AddForce(new Vector2(sideForce, 0f), ForceMode2D.Impulse);
                     break;
                 case 1:
-                    component.transform.position = new Vector3(3.2f, UnityEngine.Random.Range(-1.2f, -2.2f), 0f);
-                    component.m_ThisRigidbody2D.AddForce(new Vector2(-num, 0f), ForceMode2D.Impulse);
+                    newHairBall.transform.position = new Vector3(3.2f, UnityEngine.Random.Range(-1.2f, -2.2f), 0f);
+                    newHairBall.m_ThisRigidbody2D.AddForce(new Vector2(-sideForce, 0f), ForceMode2D.Impulse);
                     break;
             }
-            component.ReadyStopHairBallDown2();
+            newHairBall.ReadyStopAutoHairBallDown();
         }
         // Once the pool reaches its max child count, balls are collected automatically to make
         // room.
@@ -356,14 +355,14 @@ public class LevelManager : MonoBehaviour
     {
         // 512 is 1 << 9, so only colliders on layer 9 are tested. Each one must carry a HairBall
         // component.
-        Collider2D[] array = Physics2D.OverlapCircleAll(position, this.g_GetHairBallCheckRadius, 512);
-        for (int i = 0; i < array.Length; i++)
+        Collider2D[] colliders = Physics2D.OverlapCircleAll(position, this.g_GetHairBallCheckRadius, 512);
+        for (int i = 0; i < colliders.Length; i++)
         {
             if (i >= this.g_GetHairBallSingleMaxCount)
             {
                 break;
             }
-            array[i].gameObject.GetComponent<HairBall>().GetCurrentHairBall(false);
+            colliders[i].gameObject.GetComponent<HairBall>().GetCurrentHairBall(false);
         }
     }
 
@@ -384,11 +383,11 @@ public class LevelManager : MonoBehaviour
     {
         // Must be called from a UI button: the selected object is the button, and it is hidden
         // after use.
-        GameObject gameObject = EventSystem.current.currentSelectedGameObject;
+        GameObject buttonObject = EventSystem.current.currentSelectedGameObject;
         // The buff also refills the spawn allowance to its max.
         this.g_CurrentAllowCreateHairBallCount = this.g_AllowCreateHairBallMaxCount;
         LevelManager.Play2DAudioClips(AssetManager.Instance.g_AudioClips[3], 1f);
-        gameObject.SetActive(false);
+        buttonObject.SetActive(false);
         this.m_FishStarEffectObject.SetActive(true);
         this.m_IsFishEffectTime = true;
         // Cancelling first means a repeat click restarts the full 30 s instead of stacking timers.
@@ -409,14 +408,14 @@ public class LevelManager : MonoBehaviour
         {
             return false;
         }
-        string[] stringArray = PlayerPrefsX.GetStringArray("GameDiarys");
-        string[] array = new string[stringArray.Length + 1];
-        for (int i = 0; i < array.Length - 1; i++)
+        string[] gameDiarys = PlayerPrefsX.GetStringArray("GameDiarys");
+        string[] newGameDiarys = new string[gameDiarys.Length + 1];
+        for (int i = 0; i < newGameDiarys.Length - 1; i++)
         {
-            array[i] = stringArray[i];
+            newGameDiarys[i] = gameDiarys[i];
         }
-        array[array.Length - 1] = diaryname;
-        PlayerPrefsX.SetStringArray("GameDiarys", array);
+        newGameDiarys[newGameDiarys.Length - 1] = diaryname;
+        PlayerPrefsX.SetStringArray("GameDiarys", newGameDiarys);
         return true;
     }
 
@@ -450,16 +449,16 @@ public class LevelManager : MonoBehaviour
 
     public int GetUnlockedCatCount()
     {
-        int num = 0;
+        int count = 0;
         // Counts saved cat slots 00..14 by their two-digit keys.
         for (int i = 0; i < 15; i++)
         {
             if (PlayerPrefs.HasKey("CATDATA#" + i.ToString("D2")))
             {
-                num++;
+                count++;
             }
         }
-        return num;
+        return count;
     }
 
     public bool CheckCatIsOwnered(string catname)
@@ -535,9 +534,9 @@ public class LevelManager : MonoBehaviour
         {
             UnityEngine.Object.Destroy(CatController.Instance.gameObject);
         }
-        CatController component = UnityEngine.Object.Instantiate<GameObject>(AssetManager.Instance.g_CatControllers[catname]).GetComponent<CatController>();
-        component.transform.position = new Vector3(0.04f, -0.03f, 0f);
-        component.g_CatLevel = int.Parse(PlayerPrefs.GetString("CATDATA#" + catname, "1"));
+        CatController cat = UnityEngine.Object.Instantiate<GameObject>(AssetManager.Instance.g_CatControllers[catname]).GetComponent<CatController>();
+        cat.transform.position = new Vector3(0.04f, -0.03f, 0f);
+        cat.g_CatLevel = int.Parse(PlayerPrefs.GetString("CATDATA#" + catname, "1"));
         PlayerPrefs.SetString("CurrentUseCatName", catname);
         UnityEngine.Debug.LogWarning("已经更换当前猫咪：" + catname);
         return true;
@@ -549,15 +548,15 @@ public class LevelManager : MonoBehaviour
         {
             return null;
         }
-        Transform m_AudioPoolTransform = LevelManager.Instance.m_AudioPoolTransform;
+        Transform audioPoolTransform = LevelManager.Instance.m_AudioPoolTransform;
         // Returns null once the pool holds more than g_Audio2DPoolMaxCount sources, so callers
         // must accept a null result.
-        if (m_AudioPoolTransform.childCount > LevelManager.Instance.g_Audio2DPoolMaxCount)
+        if (audioPoolTransform.childCount > LevelManager.Instance.g_Audio2DPoolMaxCount)
         {
             return null;
         }
         GameObject gameObject = new GameObject(Clip.name);
-        gameObject.transform.parent = m_AudioPoolTransform;
+        gameObject.transform.parent = audioPoolTransform;
         gameObject.transform.position = Vector3.zero;
         AudioSource audioSource = gameObject.AddComponent<AudioSource>();
         audioSource.clip = Clip;
