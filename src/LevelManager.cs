@@ -313,7 +313,7 @@ public class LevelManager : MonoBehaviour
             hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods07", 1f));
             hairball = (long)(hairball * PlayerPrefs.GetFloat("BUILDMULTIPLE#goods15", 1f));
         }
-        HairBall newHairBall = UnityEngine.Object.Instantiate<GameObject>(LevelManager.Instance.g_HairBallObject.gameObject, LevelManager.Instance.g_HairBallObjectPool).GetComponent<HairBall>();
+        HairBall newHairBall = UnityEngine.Object.Instantiate(LevelManager.Instance.g_HairBallObject.gameObject, LevelManager.Instance.g_HairBallObjectPool).GetComponent<HairBall>();
         newHairBall.m_ThisHairBallValue = hairball;
         newHairBall.m_BallSpriteRenderer.sprite = sprite;
         if (flag == 0)
@@ -534,7 +534,7 @@ public class LevelManager : MonoBehaviour
         {
             UnityEngine.Object.Destroy(CatController.Instance.gameObject);
         }
-        CatController cat = UnityEngine.Object.Instantiate<GameObject>(AssetManager.Instance.g_CatControllers[catname]).GetComponent<CatController>();
+        CatController cat = UnityEngine.Object.Instantiate(AssetManager.Instance.g_CatControllers[catname]).GetComponent<CatController>();
         cat.transform.position = new Vector3(0.04f, -0.03f, 0f);
         cat.g_CatLevel = int.Parse(PlayerPrefs.GetString("CATDATA#" + catname, "1"));
         PlayerPrefs.SetString("CurrentUseCatName", catname);
