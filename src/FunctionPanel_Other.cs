@@ -60,7 +60,6 @@ public class FunctionPanel_Other : MonoBehaviour
     {
         LevelManager.Play2DAudioClips(AssetManager.Instance.g_AudioClips[0], 1f);
         // Indexes 1 and 2 have no case here, so those buttons only play the click sound.
-        GameObject currentSelected = EventSystem.current.currentSelectedGameObject;
         //决定是什么选项
         switch (index)
         {
